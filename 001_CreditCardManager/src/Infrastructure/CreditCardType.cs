@@ -1,0 +1,11 @@
+/*
+ * Tells debit from credit cards; numbering from 1 leaves default 0 unnamed.
+ */
+namespace CreditCardManager.Infrastructure
+{
+    public enum CreditCardType
+    {
+        Debit = 1,
+        Credit,
+    }
+}

@@ -1,0 +1,11 @@
+/*
+ * Marks a transaction as income or expense, numbered from 1.
+ */
+namespace CreditCardManager.Infrastructure
+{
+    public enum TransactionType
+    {
+        Income = 1,
+        Expense
+    }
+}

@@ -1,0 +1,12 @@
+using CreditCardManager.ViewModels;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace CreditCardManager.Views {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class CreditCardView : ContentPage {
+        public CreditCardView() {
+            InitializeComponent();
+        }
+    }
+}

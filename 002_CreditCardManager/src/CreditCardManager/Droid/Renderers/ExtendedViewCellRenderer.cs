@@ -1,0 +1,56 @@
+/*
+ * A selected cell gets its SelectedBackgroundColor, and deselecting restores its original
+ * background. GetCellCore stores the native view and its starting background. Each IsSelected
+ * change then flips a local flag instead of reading the cell's own value.
+ */
+using Android.Content;
+using Android.Graphics.Drawables;
+using Android.Views;
+using CreditCardManager.Controls;
+using System.ComponentModel;
+using Xamarin.Forms.Platform.Android;
+
+namespace CreditCardManager.Droid.Renderers
+{
+    public class ExtendedViewCellRenderer : ViewCellRenderer
+    {
+        View _cellCore;
+        Drawable _unselectedBackground;
+        bool _selected;
+
+        protected override Android.Views.View GetCellCore(Xamarin.Forms.Cell item, Android.Views.View convertView, ViewGroup parent, Context context)
+        {
+            _cellCore = base.GetCellCore(item, convertView, parent, context);
+            _selected = false;
+            // The original drawable is kept so that deselecting can put back exactly the
+            // background the cell started with.
+            _unselectedBackground = _cellCore.Background;
+            return _cellCore;
+        }
+
+        protected override void OnCellPropertyChanged(object sender, PropertyChangedEventArgs args)
+        {
+            base.OnCellPropertyChanged(sender, args);
+
+            if (args.PropertyName == "IsSelected")
+            {
+                // The flag starts at false in GetCellCore and flips on every IsSelected
+                // notification, so it stays correct only while notifications alternate between
+                // select and deselect.
+                _selected = !_selected;
+
+                if (_selected)
+                {
+                    // The sender must be an ExtendedViewCell so that its SelectedBackgroundColor
+                    // can be read.
+                    var formsCell = sender as ExtendedViewCell;
+                    _cellCore.SetBackgroundColor(formsCell.SelectedBackgroundColor.ToAndroid());
+                }
+                else
+                {
+                    _cellCore.SetBackground(_unselectedBackground);
+                }
+            }
+        }
+    }
+}
