@@ -1,5 +1,5 @@
 /*
- * Tells debit from credit cards; numbering from 1 leaves default 0 unnamed.
+ * Tells debit, credit and regular cards apart; numbering from 1 leaves default 0 unnamed.
  */
 namespace CreditCardManager.Infrastructure
 {
@@ -7,5 +7,6 @@ namespace CreditCardManager.Infrastructure
     {
         Debit = 1,
         Credit,
+        Regular,
     }
 }

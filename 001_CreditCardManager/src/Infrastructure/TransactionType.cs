@@ -1,11 +1,12 @@
 /*
- * Marks a transaction as income or expense, numbered from 1.
+ * Marks a transaction as income, expense or regular, numbered from 1.
  */
 namespace CreditCardManager.Infrastructure
 {
     public enum TransactionType
     {
         Income = 1,
-        Expense
+        Expense,
+        Regular
     }
 }

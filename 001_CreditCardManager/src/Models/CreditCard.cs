@@ -26,5 +26,12 @@ namespace CreditCardManager.Models
         public decimal? RoundingAdjustment { get; set; }
 
         public string PointCalculationMode { get; set; }
+
+        // The camera scan result, as MainActivity fills it in.
+        public string cardNumber;
+        public string ccv;
+        public string expr;
+        public string redactedCardNumber;
+        public string cardholderName;
     }
 }

@@ -20,6 +20,7 @@ using Plugin.Permissions.Abstractions;
 using Rg.Plugins.Popup.Extensions;
 using SkiaSharp;
 using SkiaSharp.Views.Forms;
+using Unity;
 using Xamarin.Forms;
 using ICreditCardService = CreditCardManager.Interfaces.ICreditCardService;
 

@@ -795,6 +795,9 @@ namespace CreditCardManager.Droid {
 			// aapt resource value: 0x7f020057
 			public const int bkg_roundedview = 2130837591;
 			
+			// aapt resource value: 0x7f02014e
+			public const int circle = 2130837838;
+			
 			// aapt resource value: 0x7f020058
 			public const int bluerect = 2130837592;
 			

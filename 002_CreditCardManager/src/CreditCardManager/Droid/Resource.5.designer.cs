@@ -362,6 +362,10 @@ namespace CreditCardManager.Droid {
 			public const int ForegroundLinearLayout_android_foregroundGravity = 1;
 			public const int ForegroundLinearLayout_foregroundInsidePadding = 2;
 			
+			public static int[] Iconize;
+			public const int Iconize_iconColor = 0;
+			public const int Iconize_iconColorDisabled = 1;
+			
 			public static int[] LinearLayoutCompat;
 			public const int LinearLayoutCompat_android_baselineAligned = 2;
 			public const int LinearLayoutCompat_android_baselineAlignedChildIndex = 3;

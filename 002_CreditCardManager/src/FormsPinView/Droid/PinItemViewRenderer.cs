@@ -8,6 +8,8 @@ using System;
 using CreditCardManager.Droid;
 using Xamarin.Forms.Platform.Android.AppCompat;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(FormsPinView.Core.PinItemView), typeof(FormsPinView.Droid.PinItemViewRenderer))]
+
 namespace FormsPinView.Droid
 {
     public class PinItemViewRenderer : ViewRenderer<FormsPinView.Core.PinItemView, Android.Views.View>

@@ -12,6 +12,8 @@ using CreditCardManager.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(CreditCardEntryPage), typeof(BrameBex.Droid.Renderers.CreditCardEntryPageRenderer))]
+
 namespace BrameBex.Droid.Renderers
 {
     public class CreditCardEntryPageRenderer : PageRenderer

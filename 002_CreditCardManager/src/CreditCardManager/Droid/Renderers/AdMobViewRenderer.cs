@@ -16,6 +16,8 @@ using CreditCardManager.Interfaces;
 using CreditCardManager.Services;
 using Android.Widget;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(CreditCardManager.Controls.AdControlView), typeof(CreditCardManager.Droid.Renderers.AdMobViewRenderer))]
+
 namespace CreditCardManager.Droid.Renderers
 {
     public class AdMobViewRenderer : ViewRenderer<AdControlView, AdView>

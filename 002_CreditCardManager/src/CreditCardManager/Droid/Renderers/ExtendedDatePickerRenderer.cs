@@ -8,6 +8,8 @@ using CreditCardManager.Controls;
 using Xamarin.Forms.Platform.Android;
 using Xamarin.Forms;
 
+[assembly: ExportRenderer(typeof(ExtendedDatePicker), typeof(CreditCardManager.Droid.Renderers.ExtendedDatePickerRenderer))]
+
 namespace CreditCardManager.Droid.Renderers
 {
     public class ExtendedDatePickerRenderer : DatePickerRenderer

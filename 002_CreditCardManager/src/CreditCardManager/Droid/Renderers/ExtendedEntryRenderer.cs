@@ -10,6 +10,8 @@ using CreditCardManager.Controls;
 using Xamarin.Forms.Platform.Android;
 using Xamarin.Forms;
 
+[assembly: ExportRenderer(typeof(ExtendedEntry), typeof(CreditCardManager.Droid.Renderers.ExtendedEntryRenderer))]
+
 namespace CreditCardManager.Droid.Renderers
 {
     public class ExtendedEntryRenderer : EntryRenderer

@@ -7,6 +7,8 @@ using CreditCardManager.Controls;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(ExtendedPicker), typeof(CreditCardManager.Droid.Renderers.ExtendedPickerRenderer))]
+
 namespace CreditCardManager.Droid.Renderers
 {
     public class ExtendedPickerRenderer : PickerRenderer

@@ -10,6 +10,8 @@ using CreditCardManager.Controls;
 using System.ComponentModel;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportCell(typeof(ExtendedViewCell), typeof(CreditCardManager.Droid.Renderers.ExtendedViewCellRenderer))]
+
 namespace CreditCardManager.Droid.Renderers
 {
     public class ExtendedViewCellRenderer : ViewCellRenderer

@@ -1,9 +1,0 @@
-using Xamarin.Forms.Xaml;
-
-namespace CreditCardManager.Views
-{
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class CreditCardView : Xamarin.Forms.ContentPage
-    {
-    }
-}
