@@ -115,6 +115,8 @@ namespace Xamarin.Forms.Platform.Android
                 shown.AddRange(pages);
                 shownOverlays.Clear();
                 shownOverlays.AddRange(overlays);
+                foreach (var page in pages.Concat(overlays).Where(p => !p.IsPlatformEnabled))
+                    page.IsPlatformEnabled = true;
                 foreach (var page in appearing)
                     page.SendAppearing();
 

@@ -57,6 +57,36 @@ namespace CreditCardManager.Tests
 
         public void Pump() => System.Looper.Pump();
 
+        /// <summary>Opens a menu entry as the user does: the hamburger, then the entry.</summary>
+        public void Menu(string entry)
+        {
+            Screen.OpenMenu();
+            Screen.Tap(entry);
+        }
+
+        /// <summary>Adds a card through Credit Cards -> Add -> the card form -> Save.</summary>
+        public void AddCard(string description, string type = "VISA", string last4 = "1111", string holder = "JANE DOE", string amount = "1000",
+            int paymentDueDay = 25, int statementDay = 10, bool alert = false, int alertDays = 2, bool secondAlert = false, int secondAlertDays = 1)
+        {
+            if (!(Screen.Page is CreditCardManager.Views.HomeView))
+                Menu("Credit Cards");
+            Screen.Tap("Add");
+            Screen.Type("Card Description*", description);
+            Screen.Pick("Card Type*", type);
+            Screen.Type("Last 4 Digits Card Number*", last4);
+            Screen.Type("Holder Name", holder);
+            Screen.Type("Card Amount*", amount);
+            Screen.Pick("Payment Due Day*", paymentDueDay.ToString());
+            Screen.Pick("Statement Day*", statementDay.ToString());
+            Screen.Pick("Payment Due Day Alert", alertDays.ToString());
+            Screen.Pick("Payment Due Day Second Alert", secondAlertDays.ToString());
+            if (alert)
+                Screen.Flip("Payment Due Day Alert");
+            if (secondAlert)
+                Screen.Flip("Payment Due Day Second Alert");
+            Screen.Tap("Save");
+        }
+
         public void AssertNoCrash() => Assert.True(System.Looper.Crashes.Count == 0, string.Join(Environment.NewLine, System.Looper.Crashes));
 
         public void Dispose() => AssertNoCrash();

@@ -688,9 +688,9 @@ namespace CreditCardManager.ViewModels
                                         localNotificationService.LocalNotification(creditCardService.AlertTitle, creditCardService.GetAlertBody(settings), secondAlertDay.Key, secondAlertDay.Value, RepeatType.Month);
                                     }
                                 }
-
-                                await SaveAlertsToFile();
                             }
+
+                            await SaveAlertsToFile();
                         }
                         finally
                         {
@@ -861,6 +861,7 @@ namespace CreditCardManager.ViewModels
             }
 
             await this.creditCardService.RemoveCreditCardAsync(this.Model);
+            await SaveAlertsToFile();
         }
 
         public void Init(Database.Models.CreditCard creditCard)
