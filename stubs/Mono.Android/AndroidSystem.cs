@@ -202,11 +202,12 @@ namespace Android.StandIn
 
         IEnumerable<Type> ActivityTypes => AppAssembly.GetTypes().Where(t => typeof(Activity).IsAssignableFrom(t) && !t.IsAbstract);
 
-        /// <summary>Starts the app's process: creates its [Application] class and runs OnCreate.</summary>
+        /// <summary>Starts the app's process: makes sure its data folder exists, creates its [Application] class and runs OnCreate.</summary>
         public Application StartProcess()
         {
             if (Application != null)
                 return Application;
+            System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData, System.Environment.SpecialFolderOption.Create);
             var type = AppAssembly.GetTypes().First(t => t.GetCustomAttribute<ApplicationAttribute>() != null);
             Application = (Application)Activator.CreateInstance(type, IntPtr.Zero, Runtime.JniHandleOwnership.DoNotTransfer);
             Application.OnCreate();

@@ -59,7 +59,7 @@ namespace Xamarin.Forms.Platform.Android
                 {
                     var line = Describe(element, fields);
                     if (line != null)
-                        lines.Add(line);
+                        lines.AddRange(line.Split(Environment.NewLine));
                 }
             }
             foreach (var dialog in platform.Dialogs)
@@ -214,7 +214,7 @@ namespace Xamarin.Forms.Platform.Android
             Looper.Pump();
         }
 
-        /// <summary>Taps a button, key, toolbar item or (while the menu is open) a menu entry by its text.</summary>
+        /// <summary>Taps a button, key, toolbar item, a tappable image (by its file) or (while the menu is open) a menu entry by its text.</summary>
         public void Tap(string text) => Touch(() =>
         {
             var item = Toolbar().FirstOrDefault(t => Name(t) == text);
@@ -227,8 +227,15 @@ namespace Xamarin.Forms.Platform.Android
             if (platform.ShownPages.FirstOrDefault() is FlyoutPage flyout && flyout.IsPresented)
                 candidates = Walk(flyout.Flyout).Concat(candidates);
             var target = candidates.OfType<View>().FirstOrDefault(v => (v is Button || IsKey(v)) && KeyText(v) == text)
+                ?? candidates.OfType<Image>().FirstOrDefault(i => i.Source is FileImageSource file && file.File == text && i.GestureRecognizers.Count > 0)
                 ?? throw new InvalidOperationException($"Nothing to tap named '{text}' on the screen:{Environment.NewLine}{this}");
-            if (Platform.GetRenderer(target)?.View is global::Android.Views.View native && NativeButton(native, text) is global::Android.Widget.Button button)
+            if (target is Image)
+            {
+                foreach (var tap in target.GestureRecognizers.OfType<TapGestureRecognizer>())
+                    if (tap.Command?.CanExecute(tap.CommandParameter) == true)
+                        tap.Command.Execute(tap.CommandParameter);
+            }
+            else if (Platform.GetRenderer(target)?.View is global::Android.Views.View native && NativeButton(native, text) is global::Android.Widget.Button button)
                 button.PerformClick();
             else if (target is Button formsButton)
                 ((IButtonController)formsButton).SendClicked();

@@ -87,6 +87,34 @@ namespace CreditCardManager.Tests
             Screen.Tap("Save");
         }
 
+        /// <summary>Adds a transaction through Transactions -> Add -> the edit page -> Save.</summary>
+        public void AddTransaction(string card, string description, string amount, DateTime date, string expenseType = "Other", string type = "Expense")
+        {
+            if (!(Screen.Page is CreditCardManager.Views.TransactionsView))
+                Menu("Transactions");
+            Screen.Tap("Add");
+            Screen.Pick("Card*", card);
+            Screen.Type("Description", description);
+            Screen.Pick("Description", expenseType);
+            Screen.Type("Amount*", amount);
+            Screen.Pick("Amount*", type);
+            Screen.SetDate("Date*", date);
+            Screen.Tap("Save");
+        }
+
+        /// <summary>The list rows and group headers shown, without their kind.</summary>
+        public string[] Rows => Screen.Lines().Where(l => l.StartsWith("[row] ") || l.StartsWith("[header] ")).ToArray();
+
+        /// <summary>Counts the rows of a table in the app's database file.</summary>
+        public long Count(string table)
+        {
+            using var connection = new Microsoft.Data.Sqlite.SqliteConnection($"Data Source={Path.Combine(DataFolder, "CreditCards.db")}");
+            connection.Open();
+            var command = connection.CreateCommand();
+            command.CommandText = $"SELECT COUNT(*) FROM \"{table}\"";
+            return (long)command.ExecuteScalar();
+        }
+
         public void AssertNoCrash() => Assert.True(System.Looper.Crashes.Count == 0, string.Join(Environment.NewLine, System.Looper.Crashes));
 
         public void Dispose() => AssertNoCrash();

@@ -338,7 +338,7 @@ namespace CreditCardManager.ViewModels
 
         private void InitNew()
         {
-            Date = DateTime.Now;
+            Date = DateTime.Today;
 
             SelectedTransactionType =
                 TransactionTypes.First((tr) => tr.Key == TransactionType.Expense);
