@@ -25,7 +25,7 @@ namespace CreditCardManager.Views
         {
 			var interactor = CommonServiceLocator.ServiceLocator.Current.GetInstance<Interfaces.ISettings>();
 
-			if (interactor.UsePin)
+			if (!interactor.FingerprintEnroll)
 			{
 				await CommonServiceLocator.ServiceLocator.Current.GetInstance<INavigation>().PopModalAsync(true);
 				return;
