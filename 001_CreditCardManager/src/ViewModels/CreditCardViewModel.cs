@@ -41,6 +41,7 @@ namespace CreditCardManager.ViewModels
         private bool enableDueDayAlert;
         private bool enableSecondDueDayAlert;
         private Command scanWithCameraCommand;
+        private bool isCameraScanning;
         private Command scanWithNFCCommand;
         private Command saveCommand;
         private Command addTransactionsCommand;
@@ -266,6 +267,7 @@ namespace CreditCardManager.ViewModels
                 {
                     scanWithCameraCommand = new Command(async () =>
                     {
+                        isCameraScanning = true;
                         CreditCardEntryPage ccv = new CreditCardEntryPage(new CardIOConfig());
                         await ServiceLocator.Current.GetInstance<INavigation>().PushModalAsync(ccv);
                     });
@@ -273,7 +275,13 @@ namespace CreditCardManager.ViewModels
                     MessagingCenter.Subscribe<Models.CreditCard>(this, "CreditCardScanSuccess",
                     async (sender) =>
                     {
+                        // Every form's model listens; only the one whose camera button started the scan takes the result.
+                        if (!isCameraScanning)
+                        {
+                            return;
+                        }
 
+                        isCameraScanning = false;
                         if (!string.IsNullOrEmpty(sender.cardNumber) && sender.cardNumber.Length > 4)
                         {
                             Number = sender.cardNumber.Substring(sender.cardNumber.Length - 4);
@@ -289,6 +297,12 @@ namespace CreditCardManager.ViewModels
                     MessagingCenter.Subscribe<Models.CreditCard>(this, "CreditCardScanCancelled",
                         async (sender) =>
                         {
+                            if (!isCameraScanning)
+                            {
+                                return;
+                            }
+
+                            isCameraScanning = false;
                             await ServiceLocator.Current.GetInstance<INavigation>().PopModalAsync();
                         }
                     );
