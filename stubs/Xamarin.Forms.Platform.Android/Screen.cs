@@ -137,6 +137,8 @@ namespace Xamarin.Forms.Platform.Android
                             parts.Add(LabelText(label));
                         else if (element is Image image && image.Source is FileImageSource file && !string.IsNullOrEmpty(file.File))
                             parts.Add($"[{file.File}]");
+                        else if (element is Image && element.GetType().GetProperty("Icon")?.GetValue(element) is string icon && icon.Length > 0)
+                            parts.Add($"[{icon}]");
                         else if (element is ProgressBar progress)
                             parts.Add($"progress {progress.Progress:0.00}");
                     }
