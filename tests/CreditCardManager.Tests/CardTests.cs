@@ -136,7 +136,7 @@ namespace CreditCardManager.Tests
             Assert.Contains("[entry] Description: \"Movie\"", app.Text);
             app.Screen.Type("Amount*", "60");
             app.Screen.Tap("fa-save");
-            Assert.Contains(app.Rows, r => r.StartsWith("[row] Movie | Expense") && r.Contains("| 60.00"));
+            Assert.Contains(app.Rows, r => r.Contains("| Movie | Expense") && r.Contains("| 60.00"));
 
             app.Screen.RowAction("Salary", "Delete");
             app.Screen.Answer("OK");

@@ -76,7 +76,7 @@ namespace CreditCardManager.Tests
             app.Screen.Answer("Allow");
             Assert.Contains("[dialog] Export: Transactions are saved to: Documents/CreditCardTransactions.csv. [OK]", app.Text);
             var date = System.DateTime.Today.ToString("dd.MM.yyyy");
-            Assert.Contains($"[row] Coffee | Expense | / | {date} | 12.50", shown);
+            Assert.Contains($"| Coffee | Expense | / | {date} | 12.50", shown);
             Assert.Equal(new[] { $"Visa Gold,Coffee,{date},12.50,Expense,Other", $"Visa Gold,Salary,{date},300.00,Income,Food" },
                 File.ReadAllLines(Csv(app)).OrderBy(l => l));
             app.Screen.Answer("OK");

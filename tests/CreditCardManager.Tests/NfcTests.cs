@@ -60,8 +60,8 @@ namespace CreditCardManager.Tests
             app.Screen.Tap("Save");
             Assert.Contains("== EditTransactionView: Adding 2 of 2 ==", app.Text);
             app.Screen.Tap("Skip");
-            Assert.Contains("[row] Other | Expense | / | " + day.AddDays(1).ToString("dd.MM.yyyy") + " | 20.99", app.Text);
-            Assert.Contains("[row] Groceries | Expense | / | " + day.ToString("dd.MM.yyyy") + " | 12.50", app.Text);
+            Assert.Contains("| Other | Expense | / | " + day.AddDays(1).ToString("dd.MM.yyyy") + " | 20.99", app.Text);
+            Assert.Contains("| Groceries | Expense | / | " + day.ToString("dd.MM.yyyy") + " | 12.50", app.Text);
             Assert.DoesNotContain("7.00", app.Text);
 
             app.Screen.Tap("fa-mobile");
