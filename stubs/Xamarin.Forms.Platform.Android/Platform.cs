@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using Android.App;
-using Android.OS;
 using Android.StandIn;
 using Xamarin.Forms.Internals;
 
@@ -22,8 +21,6 @@ namespace Xamarin.Forms.Platform.Android
         public static int ToolbarResource { get; set; }
 
         public Platform Platform { get; private set; }
-
-        protected override void OnCreate(Bundle savedInstanceState) => base.OnCreate(savedInstanceState);
 
         protected void LoadApplication(Application application)
         {

@@ -89,7 +89,7 @@ namespace Xamarin.Forms.Platform.Android
                 case Button button:
                     return "[button] " + button.Text;
                 case ListView list:
-                    return string.Join(Environment.NewLine, Platform.Cells(list).Select(c => RowLine(list, c)).Where(l => l != null).DefaultIfEmpty("[list] (empty)"));
+                    return string.Join(Environment.NewLine, Platform.Cells(list).Select(c => RowLine(list, c)).DefaultIfEmpty("[list] (empty)"));
                 case Image image when image.Source is FileImageSource file && !InRow(image):
                     return "[image] " + file.File;
                 case ProgressBar progress when !InRow(progress):
@@ -107,7 +107,7 @@ namespace Xamarin.Forms.Platform.Android
 
         string RowLine(ListView list, Cell cell)
         {
-            var header = list.IsGroupingEnabled && ((ITemplatedItemsView<Cell>)list).TemplatedItems is var items && cell.Parent == list && IsHeader(list, cell);
+            var header = list.IsGroupingEnabled && IsHeader(list, cell);
             var text = RowText(cell);
             var actions = cell.ContextActions.Count == 0 ? "" : " {" + string.Join(", ", cell.ContextActions.Select(a => a.Text)) + "}";
             return (header ? "[header] " : "[row] ") + text + actions;

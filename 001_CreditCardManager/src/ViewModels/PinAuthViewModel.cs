@@ -14,7 +14,7 @@ namespace CreditCardManager.ViewModels
         /// True when the entered digits are the saved PIN.
         /// </summary>
         public Func<IList<char>, bool> ValidatorFunc =>
-            digits => new string(new List<char>(digits).ToArray()) == ServiceLocator.Current.GetInstance<ISettings>().Pin;
+            digits => string.Concat(digits) == ServiceLocator.Current.GetInstance<ISettings>().Pin;
 
         public Command ErrorCommand { get; } = new Command(() => { });
 
