@@ -57,6 +57,7 @@ namespace CreditCardManager.Tests
 
             app.Screen.TapRow("Visa Gold");
             Assert.Contains("[entry] Card Description*: \"Visa Gold\"", app.Text);
+            Assert.Contains("[picker] Card Type*: VISA", app.Text);
             Assert.Contains("[picker] Payment Due Day Alert: 2", app.Text);
             app.Screen.Type("Card Description*", "Visa Platinum");
             app.Screen.Pick("Payment Due Day Alert", "7");

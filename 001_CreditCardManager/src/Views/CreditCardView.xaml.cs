@@ -47,8 +47,8 @@ namespace CreditCardManager.Views
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 ItemDisplayBinding = new Binding("Value")
             };
-            cardTypePicker.SetBinding(Picker.SelectedItemProperty, "CardType");
             cardTypePicker.SetBinding(Picker.ItemsSourceProperty, "CardTypes", BindingMode.OneTime);
+            cardTypePicker.SetBinding(Picker.SelectedItemProperty, "CardType");
             var cardTypeHolder = CreateUnderlined(cardTypePicker);
             Grid.SetColumn(cardTypeHolder, 1);
             cardTypeRow.Children.Add(cardTypeHolder);
