@@ -180,6 +180,7 @@ namespace Android.App
     }
 
     public enum NotificationImportance { Unspecified = -1000, None = 0, Min = 1, Low = 2, Default = 3, High = 4, Max = 5 }
+    public enum NotificationPriority { Min = -2, Low = -1, Default = 0, High = 1, Max = 2 }
 
     public sealed class NotificationChannel : Java.Lang.Object
     {

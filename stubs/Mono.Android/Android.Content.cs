@@ -68,6 +68,7 @@ namespace Android.Content
 
         public string GetStringExtra(string name) => extras.TryGetValue(name, out var value) ? value as string : null;
         public bool GetBooleanExtra(string name, bool defaultValue) => extras.TryGetValue(name, out var value) && value is bool b ? b : defaultValue;
+        public bool HasExtra(string name) => extras.ContainsKey(name);
         public Java.Lang.Object GetParcelableExtra(string name) => extras.TryGetValue(name, out var value) ? value as Java.Lang.Object : null;
     }
 

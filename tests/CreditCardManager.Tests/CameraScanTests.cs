@@ -51,6 +51,15 @@ namespace CreditCardManager.Tests
 
             Assert.IsType<CreditCardView>(app.Screen.Page);
             Assert.Equal(before, app.Text);
+
+            // The scanner can also end with another code and an intent that holds no scan result.
+            var scanner = OpenScanner(app);
+            scanner.SetResult(Android.App.Result.FirstUser, new Android.Content.Intent());
+            scanner.Finish();
+            app.Pump();
+
+            Assert.IsType<CreditCardView>(app.Screen.Page);
+            Assert.Equal(before, app.Text);
         }
 
         [Fact]

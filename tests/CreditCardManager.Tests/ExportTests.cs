@@ -33,7 +33,7 @@ namespace CreditCardManager.Tests
             var app = new AppHost();
             app.AddCard("Visa Gold");
             app.Menu("Transactions");
-            foreach (var (description, amount, type, expense) in new[] { ("Coffee", "12.5", "Expense", "Other"), ("Salary", "300", "Income", "Food") })
+            foreach (var (description, amount, type, expense) in new[] { ("Coffee", "12.5", "Expense", "Other"), ("Salary, December", "300", "Income", "Food") })
             {
                 app.Screen.Tap("Add");
                 app.Screen.Pick("Card*", "Visa Gold");
@@ -77,7 +77,7 @@ namespace CreditCardManager.Tests
             Assert.Contains("[dialog] Export: Transactions are saved to: Documents/CreditCardTransactions.csv. [OK]", app.Text);
             var date = System.DateTime.Today.ToString("dd.MM.yyyy");
             Assert.Contains($"| Coffee | Expense | / | {date} | 12.50", shown);
-            Assert.Equal(new[] { $"Visa Gold,Coffee,{date},12.50,Expense,Other", $"Visa Gold,Salary,{date},300.00,Income,Food" },
+            Assert.Equal(new[] { $"Visa Gold,Coffee,{date},12.50,Expense,Other", $"Visa Gold,\"Salary, December\",{date},300.00,Income,Food" }.OrderBy(l => l),
                 File.ReadAllLines(Csv(app)).OrderBy(l => l));
             app.Screen.Answer("OK");
             app.Screen.Answer("OK");

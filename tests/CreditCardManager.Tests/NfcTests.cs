@@ -118,5 +118,15 @@ namespace CreditCardManager.Tests
             Assert.Empty(Read(card).Reads);
             Assert.StartsWith(failing, card.Commands[^1]);
         }
+
+        [Theory]
+        [InlineData("9F")]
+        [InlineData("00")]
+        public void ATagCutOffOrMissingAtTheEndOfTheDataFailsTheRead(string data)
+        {
+            var stream = new TLInputStream(new System.IO.MemoryStream(Convert.FromHexString(data)));
+
+            Assert.Throws<System.IO.EndOfStreamException>(() => stream.ReadTag());
+        }
     }
 }

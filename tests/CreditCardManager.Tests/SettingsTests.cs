@@ -140,6 +140,13 @@ namespace CreditCardManager.Tests
             TapKeys(app, "1234");
             Assert.IsType<HomeView>(app.Screen.Page);
             Assert.Empty(Application.Current.MainPage.Navigation.ModalStack);
+
+            // A sensor that can no longer authenticate answers at once: the PIN page takes over.
+            FingerprintSensor.HasEnrolledFinger = false;
+            app.Restart();
+            Assert.IsType<PINPage>(app.Screen.Page);
+            TapKeys(app, "1234");
+            Assert.IsType<HomeView>(app.Screen.Page);
         }
 
         [Fact]

@@ -9,6 +9,8 @@ namespace CreditCardManager.Droid
     [Application(Theme = "@style/MainTheme")]
     public class MainApplication : Application
     {
+        private readonly ActivityLifecycleCallbacks activityLifecycleCallbacks = new ActivityLifecycleCallbacks();
+
         public MainApplication(IntPtr handle, JniHandleOwnership transer) : base(handle, transer)
         {
         }
@@ -16,13 +18,13 @@ namespace CreditCardManager.Droid
         public override void OnCreate()
         {
             base.OnCreate();
-            RegisterActivityLifecycleCallbacks(new ActivityLifecycleCallbacks());
+            RegisterActivityLifecycleCallbacks(activityLifecycleCallbacks);
         }
 
         public override void OnTerminate()
         {
             base.OnTerminate();
-            UnregisterActivityLifecycleCallbacks(new ActivityLifecycleCallbacks());
+            UnregisterActivityLifecycleCallbacks(activityLifecycleCallbacks);
         }
     }
 }

@@ -21,7 +21,7 @@ namespace CreditCardManager.Droid
             var imageIntent = new Intent();
             imageIntent.SetType("image/*");
             imageIntent.SetAction(Intent.ActionGetContent);
-            ((Xamarin.Forms.Platform.Android.FormsApplicationActivity)Forms.Context).StartActivityForResult(Intent.CreateChooser(imageIntent, "Select photo"), 0);
+            ((Android.App.Activity)Forms.Context).StartActivityForResult(Intent.CreateChooser(imageIntent, "Select photo"), 0);
         }
 
         public void TakeSinglePicture(System.Action<string> onCompleted)
@@ -31,7 +31,7 @@ namespace CreditCardManager.Droid
             Intent intent = new Intent(MediaStore.ActionImageCapture);
             File file = new File(FileManager.NewImagePath);
             intent.PutExtra(MediaStore.ExtraOutput, Android.Net.Uri.FromFile(file));
-            ((Xamarin.Forms.Platform.Android.FormsApplicationActivity)Forms.Context).StartActivityForResult(intent, 1);
+            ((Android.App.Activity)Forms.Context).StartActivityForResult(intent, 1);
         }
 
         public void TakeSinglePicture()

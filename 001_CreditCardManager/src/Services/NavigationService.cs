@@ -54,7 +54,8 @@ namespace CreditCardManager.Services
 
                     if (!result.Authenticated)
                     {
-                        if (result.Status == FingerprintAuthenticationResultStatus.FallbackRequested)
+                        // Only a failed touch prompts again; the fallback and every other answer go to the PIN page.
+                        if (result.Status != FingerprintAuthenticationResultStatus.Failed)
                         {
                             var pinPage = new PINPage();
                             await ServiceLocator.Current.GetInstance<INavigation>().PushModalAsync(pinPage);

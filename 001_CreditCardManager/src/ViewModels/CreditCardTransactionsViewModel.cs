@@ -39,6 +39,7 @@ namespace CreditCardManager.ViewModels
         private DateTime toDate;
 
         private Command saveTransactionCommand;
+        private Command saveTransactionAndReturnCommand;
         private Command deleteItemCommand;
         private Command editItemCommand;
         private Command editTransactionCommand;
@@ -461,9 +462,9 @@ namespace CreditCardManager.ViewModels
         {
             get
             {
-                if (saveTransactionCommand == null)
+                if (saveTransactionAndReturnCommand == null)
                 {
-                    saveTransactionCommand = new Command(async () =>
+                    saveTransactionAndReturnCommand = new Command(async () =>
                     {
                         CreditCardTransactionViewModel transaction = CreditCardTransactionViewModel;
 
@@ -512,7 +513,7 @@ namespace CreditCardManager.ViewModels
                     });
                 }
 
-                return saveTransactionCommand;
+                return saveTransactionAndReturnCommand;
             }
         }
 
@@ -604,6 +605,7 @@ namespace CreditCardManager.ViewModels
                     int i = 1;
                     foreach (var record in records)
                     {
+                        waitHandle?.Dispose();
                         waitHandle = new EventWaitHandle(false, EventResetMode.AutoReset);
 
                         CreditCardTransactionViewModel.Init(null, null);
@@ -629,8 +631,13 @@ namespace CreditCardManager.ViewModels
 
                     nfcMode = false;
                     isProcessing = false;
+                    ((Application.Current.MainPage as MasterDetailPage).Detail as IconNavigationPage).Popped -= CreditCardTransactionsViewModel_Popped;
 
-                    await CommonServiceLocator.ServiceLocator.Current.GetInstance<INavigation>().PopAsync();
+                    // After Back the edit page is already gone.
+                    if (!cancel)
+                    {
+                        await CommonServiceLocator.ServiceLocator.Current.GetInstance<INavigation>().PopAsync();
+                    }
                 });
             }
             else
@@ -778,7 +785,7 @@ namespace CreditCardManager.ViewModels
                             tr.DecimalAmount.ToString("F2"),
                             tr.SelectedTransactionType.Value,
                             tr.SelectedExpenseType.Value
-                            }
+                            }.Select(value => value == null || value.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0 ? value : "\"" + value.Replace("\"", "\"\"") + "\"")
                             ));
                             sb.AppendLine();
                         }

@@ -935,8 +935,8 @@ namespace CreditCardManager.ViewModels
             CurrentDueAmount = transactions.Sum(tr => tr.Amount * tr.TransactionSign()) - dueAmount;
             PaymentExpiaryDay = Model.PaymentExpiaryDay < today.Day ? new DateTime(today.Year, today.Month, Model.PaymentExpiaryDay) 
                 : transactionResetDay < today.Day
-                 ? new DateTime(today.Year, today.Month, Model.PaymentExpiaryDay)
-                 : new DateTime(today.AddMonths(1).Year, today.AddMonths(1).Month, Model.PaymentExpiaryDay);
+                 ? new DateTime(today.Year, today.Month, Math.Min(Model.PaymentExpiaryDay, DateTime.DaysInMonth(today.Year, today.Month)))
+                 : new DateTime(today.AddMonths(1).Year, today.AddMonths(1).Month, Math.Min(Model.PaymentExpiaryDay, DateTime.DaysInMonth(today.AddMonths(1).Year, today.AddMonths(1).Month)));
         }
     }
 }

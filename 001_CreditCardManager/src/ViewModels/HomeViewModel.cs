@@ -158,6 +158,10 @@ namespace CreditCardManager.ViewModels
                 {
                     orientationChangedCommand = new Command<EventArgs>((arg) => {
                         OnPropertyChanged(nameof(RowHeight));
+                        OnPropertyChanged(nameof(ImageWidth));
+                        OnPropertyChanged(nameof(ChipStartingPosition));
+                        OnPropertyChanged(nameof(CardTypeWidth));
+                        OnPropertyChanged(nameof(CardTypeHeight));
                     });
                 }
 
@@ -180,6 +184,7 @@ namespace CreditCardManager.ViewModels
                         creditCards.Remove(viewModel);
                         Device.BeginInvokeOnMainThread(() =>
                         {
+                            IsVisibleInfoText = !creditCards.Any();
                             OnPropertyChanged(nameof(CreditCards));
                         });
 

@@ -96,9 +96,9 @@ namespace CreditCardManager.Droid
             {
                 var ccden = new CreditCard();
 
-                // No result intent counts as a cancel, and the cancel message carries an empty
-                // CreditCard.
-                if (data != null)
+                // No result intent, or one without a scan result, counts as a cancel, and the cancel
+                // message carries an empty CreditCard.
+                if (data != null && data.HasExtra("io.card.payment.scanResult"))
                 {
                     var scanResult = data.GetParcelableExtra("io.card.payment.scanResult").JavaCast<Card.IO.CreditCard>();
 

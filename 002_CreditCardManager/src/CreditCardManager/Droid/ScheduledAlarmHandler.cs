@@ -155,7 +155,7 @@ namespace CreditCardManager.Droid
             builder.SetContentIntent(pendingIntent);
 
             // Fixes issues with vibration and sound
-            builder.SetPriority((int)NotificationImportance.Max);
+            builder.SetPriority((int)NotificationPriority.Max);
 
             notificationManager.Notify(id, builder.Build());
         }

@@ -1,7 +1,7 @@
 /*
  * A selected cell gets its SelectedBackgroundColor, and deselecting restores its original
- * background. GetCellCore stores the native view and its starting background. Each IsSelected
- * change then flips a local flag instead of reading the cell's own value.
+ * background. GetCellCore stores the native view, its starting background and whether its item is
+ * the list's selected one. Each IsSelected change then flips that flag.
  */
 using Android.Content;
 using Android.Graphics.Drawables;
@@ -23,7 +23,7 @@ namespace CreditCardManager.Droid.Renderers
         protected override Android.Views.View GetCellCore(Xamarin.Forms.Cell item, Android.Views.View convertView, ViewGroup parent, Context context)
         {
             _cellCore = base.GetCellCore(item, convertView, parent, context);
-            _selected = false;
+            _selected = item.Parent is Xamarin.Forms.ListView list && list.SelectedItem != null && list.SelectedItem == item.BindingContext;
             // The original drawable is kept so that deselecting can put back exactly the
             // background the cell started with.
             _unselectedBackground = _cellCore.Background;
@@ -36,9 +36,8 @@ namespace CreditCardManager.Droid.Renderers
 
             if (args.PropertyName == "IsSelected")
             {
-                // The flag starts at false in GetCellCore and flips on every IsSelected
-                // notification, so it stays correct only while notifications alternate between
-                // select and deselect.
+                // The flag starts at the item's selection in GetCellCore and flips on every
+                // IsSelected notification, as those alternate between select and deselect.
                 _selected = !_selected;
 
                 if (_selected)

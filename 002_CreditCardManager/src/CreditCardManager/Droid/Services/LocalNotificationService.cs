@@ -51,7 +51,7 @@ namespace CreditCardManager.Droid.Services
             notification.Id = id;
             notification.NotifyTime = notifyTime;
             // ScheduledAlarmHandler passes this stored resource id to SetSmallIcon.
-            notification.IconId = 2130837590;
+            notification.IconId = Resource.Drawable.bell;
 
 
             string serializedNotification = SerializeNotification(notification);

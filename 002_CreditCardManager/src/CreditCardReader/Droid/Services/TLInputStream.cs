@@ -350,12 +350,19 @@ namespace CreditCardReader.Droid.Services
 					nextByte = inputStream.ReadByte();
 					numTagBytes++;
 
-					while ((nextByte & 0x80) == 0x80)
+					// At the end of the stream ReadByte gives -1, whose bits look like a tag that goes
+					// on (also as the first byte); the read fails there instead.
+					while ((nextByte & 0x80) == 0x80 && nextByte != -1)
 					{
 						tag <<= 8;
 						tag |= nextByte & 0x7F;
 						nextByte = inputStream.ReadByte();
 						numTagBytes++;
+					}
+
+					if (nextByte == -1)
+					{
+						throw new System.IO.EndOfStreamException("The data ends before the tag does.");
 					}
 
 					tag <<= 8;
@@ -467,9 +474,10 @@ namespace CreditCardReader.Droid.Services
 			return (int)(inputStream.Length - inputStream.Position);
 		}
 
-		public void Close()
+		public override void Close()
 		{
 			inputStream.Close();
+			base.Close();
 		}
 
 		private const int MAX_BUFFER_LENGTH = 65535;
