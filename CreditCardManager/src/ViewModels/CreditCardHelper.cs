@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
@@ -10,9 +11,9 @@ using Xamarin.Forms;
 
 namespace CreditCardManager.ViewModels
 {
-    public class TransactionGrouping : System.Collections.Generic.List<CreditCardTransactionViewModel>
+    public class TransactionGrouping : List<CreditCardTransactionViewModel>
     {
-        public TransactionGrouping(System.Collections.Generic.IEnumerable<CreditCardTransactionViewModel> collection, DateTime date) :
+        public TransactionGrouping(IEnumerable<CreditCardTransactionViewModel> collection, DateTime date) :
             base(collection)
         {
             Date = date;
@@ -31,11 +32,11 @@ namespace CreditCardManager.ViewModels
         private DateTime date;
         private string amount;
         private string description;
-        private System.Collections.Generic.KeyValuePair<TransactionType, string> selectedTransactionType;
-        private System.Collections.Generic.KeyValuePair<ExpenseType, string> selectedExpenseType;
+        private KeyValuePair<TransactionType, string> selectedTransactionType;
+        private KeyValuePair<ExpenseType, string> selectedExpenseType;
         private Command saveCommand;
         private CreditCard creditCard;
-        private System.Collections.Generic.List<CreditCard> creditCards;
+        private List<CreditCard> creditCards;
         private readonly ICreditCardService creditCardService;
 
         #endregion
@@ -49,10 +50,10 @@ namespace CreditCardManager.ViewModels
             this.creditCardService = creditCardService;
 
             Model = transaction;
-            TransactionTypes = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<TransactionType, string>>
+            TransactionTypes = new List<KeyValuePair<TransactionType, string>>
             {
-                new System.Collections.Generic.KeyValuePair<TransactionType, string>(TransactionType.Income, "Income"),
-                new System.Collections.Generic.KeyValuePair<TransactionType, string>(TransactionType.Expense, "Expense")
+                new KeyValuePair<TransactionType, string>(TransactionType.Income, "Income"),
+                new KeyValuePair<TransactionType, string>(TransactionType.Expense, "Expense")
             };
 
             ExpenseTypes = creditCardService.GetExpenseTypes();
@@ -75,9 +76,9 @@ namespace CreditCardManager.ViewModels
 
         public Transaction Model { get; private set; }
 
-        public System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<TransactionType, string>> TransactionTypes { get; set; }
+        public List<KeyValuePair<TransactionType, string>> TransactionTypes { get; set; }
 
-        public System.Collections.Generic.KeyValuePair<TransactionType, string> SelectedTransactionType
+        public KeyValuePair<TransactionType, string> SelectedTransactionType
         {
             get => selectedTransactionType;
             set
@@ -87,9 +88,9 @@ namespace CreditCardManager.ViewModels
             }
         }
 
-        public System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<ExpenseType, string>> ExpenseTypes { get; set; }
+        public List<KeyValuePair<ExpenseType, string>> ExpenseTypes { get; set; }
 
-        public System.Collections.Generic.KeyValuePair<ExpenseType, string> SelectedExpenseType
+        public KeyValuePair<ExpenseType, string> SelectedExpenseType
         {
             get => selectedExpenseType;
             set
@@ -266,7 +267,7 @@ namespace CreditCardManager.ViewModels
             if (IsNew)
                 return;
 
-            await creditCardService.DeleteTransactionsAsync(creditCard, new System.Collections.Generic.List<Transaction> { Model });
+            await creditCardService.DeleteTransactionsAsync(creditCard, new List<Transaction> { Model });
         }
 
         #endregion

@@ -78,7 +78,7 @@ namespace CreditCardManager.ViewModels
 
             var expenseTypes = creditCardService.GetExpenseTypes();
 
-            var noExpenseTypeGrouping = transactions
+            var expenseTypeGrouping = transactions
                 .GroupBy(tr => tr.SelectedExpenseType.Key)
                 .Select(tr => new
                 {
@@ -87,11 +87,11 @@ namespace CreditCardManager.ViewModels
                 });
 
             var noExpenseTypes = expenseTypes
-                .Except(noExpenseTypeGrouping.Select(gr => gr.SelectedExpenseType))
+                .Except(expenseTypeGrouping.Select(gr => gr.SelectedExpenseType))
                 .Select(z => new { SelectedExpenseType = z, Sum = 0 });
 
             expenseTypeList.Clear();
-            foreach (var tri in noExpenseTypeGrouping.OrderByDescending(tr => tr.Sum))
+            foreach (var tri in expenseTypeGrouping.OrderByDescending(tr => tr.Sum))
             {
                 var color = (Xamarin.Forms.Color)converter.Convert(tri.SelectedExpenseType.Value, null, null, null);
                 list.Add(new Microcharts.Entry((float)tri.Sum)
@@ -117,7 +117,7 @@ namespace CreditCardManager.ViewModels
                 expenseTypeList.Add(noexp.SelectedExpenseType.Value);
             }
 
-            if (noExpenseTypeGrouping.Count() == 0)
+            if (expenseTypeGrouping.Count() == 0)
             {
                 list.Clear();
                 expenseTypeList.Clear();

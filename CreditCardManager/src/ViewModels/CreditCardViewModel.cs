@@ -132,7 +132,7 @@ namespace CreditCardManager.ViewModels
             get
             {
                 var amount = 1 / Model.CardAmount * Math.Abs(currentDueAmount);
-                return (double)(double)amount;
+                return (double)amount;
             }
         }
 
@@ -141,7 +141,7 @@ namespace CreditCardManager.ViewModels
             get
             {
                 var amount = 1 / Model.CardAmount * Math.Abs(cardBalance);
-                return (double)(double)amount;
+                return (double)amount;
             }
         }
 
@@ -150,7 +150,7 @@ namespace CreditCardManager.ViewModels
             get
             {
                 var amount = 1 / Model.CardAmount * Math.Abs(dueAmount);
-                return (double)(double)amount;
+                return (double)amount;
             }
         }
 

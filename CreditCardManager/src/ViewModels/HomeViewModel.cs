@@ -28,9 +28,9 @@ namespace CreditCardManager.ViewModels
             this.creditCardService = creditCardService;
             this.localNotificationService = localNotificationService;
             this.helperService = helperService;
-            creditCardService.GetCreditCardsAsync().ContinueWith(prms =>
+            creditCardService.GetCreditCardsAsync().ContinueWith(task =>
             {
-                creditCards = new ObservableCollection<CreditCardViewModel>(prms.Result.Select(pr => new CreditCardViewModel(pr, creditCardService, localNotificationService)));
+                creditCards = new ObservableCollection<CreditCardViewModel>(task.Result.Select(card => new CreditCardViewModel(card, creditCardService, localNotificationService)));
                 Device.BeginInvokeOnMainThread(() =>
                 {
                     IsVisibleInfoText = !creditCards.Any();

@@ -23,9 +23,9 @@ namespace CreditCardManager.Views
 
         async void Handle_Success(object sender, EventArgs e)
         {
-			var interactor = CommonServiceLocator.ServiceLocator.Current.GetInstance<Interfaces.ISettings>();
+			var settings = CommonServiceLocator.ServiceLocator.Current.GetInstance<Interfaces.ISettings>();
 
-			if (!interactor.FingerprintEnroll)
+			if (!settings.FingerprintEnroll)
 			{
 				await CommonServiceLocator.ServiceLocator.Current.GetInstance<INavigation>().PopModalAsync(true);
 				return;

@@ -94,7 +94,7 @@ namespace CreditCardManager.Droid
 
             if (requestCode == 101)
             {
-                var ccden = new CreditCard();
+                var creditCard = new CreditCard();
 
                 // No result intent, or one without a scan result, counts as a cancel, and the cancel
                 // message carries an empty CreditCard.
@@ -102,21 +102,21 @@ namespace CreditCardManager.Droid
                 {
                     var scanResult = data.GetParcelableExtra("io.card.payment.scanResult").JavaCast<Card.IO.CreditCard>();
 
-                    ccden.cardNumber = scanResult.CardNumber;
-                    ccden.ccv = scanResult.Cvv;
+                    creditCard.cardNumber = scanResult.CardNumber;
+                    creditCard.ccv = scanResult.Cvv;
                     // The month is not zero-padded, so months 1–9 give one digit fewer than months
                     // 10–12.
-                    ccden.expr = scanResult.ExpiryMonth.ToString() + scanResult.ExpiryYear.ToString();
-                    ccden.redactedCardNumber = scanResult.RedactedCardNumber;
-                    ccden.cardholderName = scanResult.CardholderName;
+                    creditCard.expr = scanResult.ExpiryMonth.ToString() + scanResult.ExpiryYear.ToString();
+                    creditCard.redactedCardNumber = scanResult.RedactedCardNumber;
+                    creditCard.cardholderName = scanResult.CardholderName;
 
                     // Subscribers must register for this message name with CreditCard as the
                     // sender type.
-                    MessagingCenter.Send(ccden, "CreditCardScanSuccess");
+                    MessagingCenter.Send(creditCard, "CreditCardScanSuccess");
                 }
                 else
                 {
-                    MessagingCenter.Send(ccden, "CreditCardScanCancelled");
+                    MessagingCenter.Send(creditCard, "CreditCardScanCancelled");
                 }
             }
         }

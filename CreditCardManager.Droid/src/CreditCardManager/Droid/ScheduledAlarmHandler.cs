@@ -35,12 +35,12 @@ namespace CreditCardManager.Droid
 
         public override void OnReceive(Context context, Intent intent)
         {
-            CreditCardService crd = new CreditCardService();
-            LocalNotificationService local = new LocalNotificationService();
+            CreditCardService creditCardService = new CreditCardService();
+            LocalNotificationService localNotificationService = new LocalNotificationService();
 
-            HelperService help = new HelperService();
+            HelperService helperService = new HelperService();
             // Both branches read this one file in the folder that GetDatabasePath returns.
-            string fullName = Path.Combine(help.GetDatabasePath(), "alarms.json");
+            string fullName = Path.Combine(helperService.GetDatabasePath(), "alarms.json");
 
             IEnumerable<Alert> alerts;
 
@@ -67,11 +67,11 @@ namespace CreditCardManager.Droid
                 {
                     // Each returned pair's key becomes the alarm's request code and notification
                     // id, so alert dates with different keys don't replace one another.
-                    List<KeyValuePair<int, System.DateTime>> dates = crd.GetAlertDates(alert.ToSetting());
+                    List<KeyValuePair<int, System.DateTime>> dates = creditCardService.GetAlertDates(alert.ToSetting());
                     foreach (var item in dates)
                     {
-                        local.LocalNotification(crd.AlertTitle,
-                        crd.GetAlertBody(alert.ToSetting()), item.Key, item.Value, RepeatType.None);
+                        localNotificationService.LocalNotification(creditCardService.AlertTitle,
+                        creditCardService.GetAlertBody(alert.ToSetting()), item.Key, item.Value, RepeatType.None);
                     }
                 }
             }
@@ -101,12 +101,12 @@ namespace CreditCardManager.Droid
                     // An alarm for either reminder of an alert is matched, whether it uses the
                     // alert's own Id or that Id offset by SecondAlertId. Each match is rescheduled
                     // under the id that fired.
-                    if (alert.Id == notification.Id || alert.Id + crd.SecondAlertId == notification.Id)
+                    if (alert.Id == notification.Id || alert.Id + creditCardService.SecondAlertId == notification.Id)
                     {
-                        List<KeyValuePair<int, System.DateTime>> dates = crd.GetAlertDates(alert.ToSetting());
+                        List<KeyValuePair<int, System.DateTime>> dates = creditCardService.GetAlertDates(alert.ToSetting());
                         // First throws if GetAlertDates returns no pair whose key equals the fired
                         // id. Scheduling under the same id replaces the alarm that just fired.
-                        local.LocalNotification(notification.Title,
+                        localNotificationService.LocalNotification(notification.Title,
                             notification.Body, notification.Id, dates.First(r => r.Key == notification.Id).Value,
                             RepeatType.None);
                     }

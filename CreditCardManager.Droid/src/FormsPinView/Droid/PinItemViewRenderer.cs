@@ -28,7 +28,6 @@ namespace FormsPinView.Droid
         {
             base.OnElementChanged(e);
 
-            var oldRenderer = e.OldElement;
             if (e.NewElement != null)
             {
                 if (Control == null)
@@ -81,10 +80,10 @@ namespace FormsPinView.Droid
         {
             // Rounded to whole pixels, so 66 dp at density 2.625 is 173.25, which becomes 173.
             float density = Context.Resources.DisplayMetrics.Density;
-            return (int)Math.Round((float)dp * density);
+            return (int)Math.Round(dp * density);
         }
 
-        private void am(object sender, System.EventArgs args)
+        private void OnButtonClick(object sender, System.EventArgs args)
         {
             Element?.Command?.Execute(Element?.CommandParameter);
         }

@@ -35,7 +35,7 @@ namespace CreditCardManager.Droid.Renderers
             {
                 // API 21 and later clear the underline through the background tint. Older versions
                 // apply a transparent color filter to the background drawable instead.
-                if ((int)Build.VERSION.SdkInt >= 21)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
                 {
                     Control.BackgroundTintList = ColorStateList.ValueOf(Android.Graphics.Color.Transparent);
                     return;

@@ -25,12 +25,12 @@ namespace CreditCardManager.Droid.Services
 
             // Density is pixels per dp, so dividing by it converts pixels to dp. For example,
             // 1080x1920 pixels at 3.0 gives 360x640, and the method returns 360.
-            var outerHeight = context.Resources.DisplayMetrics.Density;
+            var density = context.Resources.DisplayMetrics.Density;
 
-            var screeWidth = context.Resources.DisplayMetrics.WidthPixels / outerHeight;
-            var screenHeight = context.Resources.DisplayMetrics.HeightPixels / outerHeight;
+            var screenWidth = context.Resources.DisplayMetrics.WidthPixels / density;
+            var screenHeight = context.Resources.DisplayMetrics.HeightPixels / density;
 
-            return screeWidth > screenHeight ? screenHeight : screeWidth; // return smaller width
+            return screenWidth > screenHeight ? screenHeight : screenWidth; // return smaller width
         }
 
         /// <summary>

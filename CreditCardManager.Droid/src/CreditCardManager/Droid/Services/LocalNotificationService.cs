@@ -108,7 +108,7 @@ namespace CreditCardManager.Droid.Services
         private long NotifyTimeInMilliseconds(DateTime notifyTime)
         {
             DateTime utcTime = System.TimeZoneInfo.ConvertTimeToUtc(notifyTime);
-            double epochDiff = (new DateTime(1970, 1, 1) - DateTime.MinValue).TotalSeconds;
+            double epochDiff = (_jan1st1970 - DateTime.MinValue).TotalSeconds;
             long utcAlarmTimeInMillis = utcTime.AddSeconds(-epochDiff).Ticks / TimeSpan.TicksPerMillisecond;
             return utcAlarmTimeInMillis;
         }
